@@ -58,6 +58,19 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 			return new DRAVEVIO.PCM.ObjectTypes.FI.Tiger.CRW.TransactionDispatcher();
 		}
 
+		// Delete '*.xml' files in each listed SCL Dispatcher temporary folder that exists
+		private void DeleteSCLDispatcherTempFiles()
+		{
+			foreach (String folder in l_SclDispTempFolders)
+			{
+				if (Directory.Exists(folder))
+				{
+					foreach (String file in Directory.GetFiles(folder, "*.xml"))
+						File.Delete(file);
+				}
+			}
+		}
+
 		#endregion
 
 		#region IIEDUMDispatcherBroker Members
@@ -150,6 +163,13 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 					}
 				}
 			}
+		}
+
+		// Resynced controls make the object's type data document invalid, as in GetTransactionDispatcher.
+		private void cds_CDSResyncControlsEvent(object sender, IPCMNavigatorStructureObject nso)
+		{
+			if (ad_type_data_documents.ContainsKey(nso.GuidValue))
+				ad_type_data_documents[nso.GuidValue] = null;
 		}
 
 		#endregion

@@ -15,32 +15,11 @@ using System.Reflection;
 using System.Xml;
 
 using DRAVEVIO.PCM.Utility.Exceptions;
-using DRAVEVIO.PCM.FI.Tools.SystemFilesManager;
-using DRAVEVIO.PCM.FI.Tools.SystemFilesManager.Configuration;
-using DRAVEVIO.PCM.FI.Tools.SystemFilesManager.Connectivity;
-using DRAVEVIO.PCM.FI.Tools.SystemFilesManager.FileFormats.IEC61850Extensions;
-using DRAVEVIO.PCM.FI.Tools.SystemFilesManager.FileHandling;
 
-using DRAVEVIO.PCM.Data.CDS;
-using DRAVEVIO.PCM.Data.CDS.TypeDataProviders;
-using DRAVEVIO.PCM.Data.CDSTypes;
 using DRAVEVIO.PCM.Data.DataStructures;
-using DRAVEVIO.PCM.Data.DataStructures.DataStructureParentChild;
-using DRAVEVIO.PCM.Data.DataStructures.Navigation;
 using DRAVEVIO.PCM.Data.EnumTypes;
-using DRAVEVIO.PCM.Data.EventArguments;
 using DRAVEVIO.PCM.Data.Events;
-using DRAVEVIO.PCM.Data.GlobalSettings;
-using DRAVEVIO.PCM.Data.Object;
-using DRAVEVIO.PCM.Data.PLC.Address;
-using DRAVEVIO.PCM.Data.PLC.CodeObject;
-using DRAVEVIO.PCM.Data.PLC.CodePage;
-using DRAVEVIO.PCM.Data.PLC.Layout;
-using DRAVEVIO.PCM.Data.PLC.Project;
 using DRAVEVIO.PCM.Data.ProjectDataServer;
-using DRAVEVIO.PCM.Data.Resources;
-using DRAVEVIO.PCM.Data.Resources.ObjectPackageTypes;
-using DRAVEVIO.PCM.Data.Theme;
 
 using DRAVEVIO.PCM.PCMConfigurationWizard;
 using DRAVEVIO.PCM.PCMInterfaces;
@@ -49,60 +28,25 @@ using DRAVEVIO.PCM.PCMInterfaces.Communication;
 using DRAVEVIO.PCM.PCMInterfaces.Connectivity;
 using DRAVEVIO.PCM.PCMInterfaces.Connectivity.CDS;
 using DRAVEVIO.PCM.PCMInterfaces.Connectivity.MemoryHandling;
-using DRAVEVIO.PCM.PCMInterfaces.Data;
-using DRAVEVIO.PCM.PCMInterfaces.Data.CDSInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Data.ParameterDataServer;
-using DRAVEVIO.PCM.PCMInterfaces.Data.SCLDSInterfaces;
-using DRAVEVIO.PCM.PCMInterfaces.PropertyDescriptors;
 using DRAVEVIO.PCM.PCMInterfaces.Tools;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.CMT;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.CMT.Communication;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.CMT.Communication.InputParameterData;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.CrossReference;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.CRW;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.DisturbanceRecord;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.DRInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.GDEInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.GDEInterfaces.GDECapability;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.IEDUM;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.LoopTesting;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.MonitoringInterfaces;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.PLCPanel;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.PST;
-using DRAVEVIO.PCM.PCMInterfaces.Tools.SMTInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.SMTInterfaces.SMTCapability;
 using DRAVEVIO.PCM.PCMInterfaces.UserManagement;
 using DRAVEVIO.PCM.Tools.ACTInterfaces;
-using DRAVEVIO.PCM.Tools.Diagnostictool;
-using DRAVEVIO.PCM.Tools.FunctionLibrary;
 using DRAVEVIO.PCM.Tools.ICMInterfaces;
-using DRAVEVIO.PCM.Tools.LCT.LCTParts;
-using DRAVEVIO.PCM.Tools.LCTInterfaces;
-using DRAVEVIO.PCM.Tools.PLCProgramming;
 
-using DRAVEVIO.FI.Tiger.UpdateTool;
 using DRAVEVIO.FI.ObjectTypes;
-using DRAVEVIO.FI.ConfigurationWizard;
-using DRAVEVIO.FI.DRComm;
-using DRAVEVIO.FI.ParameterDispatcher;
-using DRAVEVIO.FI.SignalMonitoringDispatcher;
-using DRAVEVIO.FI.ConPackUtilities;
 using DRAVEVIO.FI.FaultRecordTool;
-using DRAVEVIO.FI.ACTDispatchers;
-using DRAVEVIO.FI.LCTDispatchers;
-using DRAVEVIO.FI.CMTDispatcher;
-using DRAVEVIO.FI.SCLDispatcher;
-using DRAVEVIO.FI.ParameterReader;
-using DRAVEVIO.FI.TransactionDispatcher;
-using DRAVEVIO.FI.IEDUMDispatcher;
-using DRAVEVIO.FI.ICMDispatcher;
-using DRAVEVIO.FI.SMTCapabilityDispatcher;
-using DRAVEVIO.FI.EventDispatcher;
 
 using DRAVEVIO.PCM;
 using DRAVEVIO.PCM.Data;
-using DRAVEVIO.PCM.Data.ProjectDataServer.Info;
-using DRAVEVIO.PCM.Plugins.CommunicationManagementTool.InfoObjects;
 
 namespace DRAVEVIO.PCM.ObjectTypes.FI
 {
@@ -160,13 +104,13 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
     private const string DEFAULT_IED_NAME2 = "BAY1";
 
     private string _tigerType = "RER620A";
-    private string _revisionTiger = Tiger.ProductPropertyDescriptorLoader.DefaultRevision();
+    private string _revisionTiger = PropertyDescriptors.DefaultRevision.ToString();
     private string productTypeCodeTiger = "";
     private string orderCodeTiger = "";
 
     private DRAVEVIO.PCM.ObjectTypes.FI.Tiger.Import import = new DRAVEVIO.PCM.ObjectTypes.FI.Tiger.Import();
 
-    private static ResourceManager resourceManager;
+    private static ResourceManager resourceManager = Dyn_TigerObject.ResourceManager;
 
     private IPCMKernel kernel = null;
     private Dictionary<Guid, Dictionary<Guid, bool>> nsosWithSGs = new Dictionary<Guid, Dictionary<Guid, bool>>();
@@ -223,6 +167,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
     #endregion
 
     private Dictionary<Guid, XmlDocument> ad_type_data_documents = new Dictionary<Guid, XmlDocument>();
+    private List<String> l_SclDispTempFolders = new List<String>();
     #region Constructor
     /// <summary>
     /// Empty constructor.
@@ -910,6 +855,142 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
       return parent;
     }
 
+    #endregion
+
+    #region IPropertyDescriptorBroker Members
+    public Tiger.IPropertyDescriptor GetDescriptor()
+    {
+      return new PropertyDescriptors();
+    }
+    #endregion
+
+    #region IDisposable Members
+    public void Dispose()
+    {
+      timer.Dispose();
+
+      if (fault != null && !fault.IsDisposed)
+      {
+        fault.Dispose();
+      }
+    }
+    #endregion
+
+    #region Project events
+    // The caches hold one project's objects by Guid, so they are dropped when a project opens or
+    // closes.
+    private void pds_OpenProjectPostEvent(object sender, EventArgs e)
+    {
+      ad_type_data_documents.Clear();
+      collectedParameters.Clear();
+      nsosWithSGs.Clear();
+    }
+
+    private void pds_CloseProjectPostEvent(object sender, EventArgs e)
+    {
+      pds_OpenProjectPostEvent(sender, e);
+    }
+
+    private void RemoveOnce_PossiblePreviousSubTypeConfigurations()
+    {
+      // Nothing in this version shows what earlier sub-type configurations were or where they lie.
+    }
+    #endregion
+
+    #region Verb handlers
+    private void wizard_Click(object sender, PCMVerbEventArgs e)
+    {
+      activeWizNso = e.Nso;
+      configWizard = new PCMConfigurationWizard.PCMConfigurationWizard(e.Nso);
+      configWizard.Start();
+    }
+
+    // OK sets the typed key through the Dso, so that PropertyChange takes or refuses it; a
+    // refusal goes on to the host and the old key stays. Cancel changes nothing.
+    private void setSCLTechnicalKey_Click(object sender, PCMVerbEventArgs e)
+    {
+      using (Form prompt = new Form())
+      {
+        TextBox keyBox = new TextBox();
+        Button ok = new Button();
+        Button cancel = new Button();
+
+        keyBox.Text = Convert.ToString(e.Nso.Dso.GetPropertyValue("SCLTechnicalKey"));
+        keyBox.SetBounds(10, 10, 200, 20);
+        ok.Text = "OK";
+        ok.DialogResult = DialogResult.OK;
+        ok.SetBounds(10, 40, 95, 25);
+        cancel.Text = "Cancel";
+        cancel.DialogResult = DialogResult.Cancel;
+        cancel.SetBounds(115, 40, 95, 25);
+
+        prompt.Text = resourceManager.GetString("mnuSetIEDName");
+        prompt.ClientSize = new Size(220, 75);
+        prompt.FormBorderStyle = FormBorderStyle.FixedDialog;
+        prompt.Controls.AddRange(new Control[] { keyBox, ok, cancel });
+        prompt.AcceptButton = ok;
+        prompt.CancelButton = cancel;
+
+        if (prompt.ShowDialog() == DialogResult.OK)
+        {
+          e.Nso.Dso.SetPropertyValue("SCLTechnicalKey", keyBox.Text);
+        }
+      }
+    }
+
+    private void updateVerb_Click(object sender, PCMVerbEventArgs e)
+    {
+      e.Nso.Dso.SetPropertyValue("RevisionTiger", GetDescriptor().GetDefaultRevision().ToString());
+      e.Nso.Dso.SetPropertyValue("ConPackRevision", connpackVersion);
+    }
+
+    private void faultVerb_Click(object sender, PCMVerbEventArgs e)
+    {
+      fault = new faultForm1();
+      fault.Text = resourceManager.GetString("mnuFaultRecordTool") + " - " + e.Nso.Dso.GetPropertyValue("SCLTechnicalKey");
+      fault.Show();
+    }
+
+    private void debugger_Click(object sender, PCMVerbEventArgs e)
+    {
+      ((PCMInterfaces.CDSInterfaces.IPCMConfigurationDataServer)kernel.GetServiceTool("ConfigurationDataServer")).Populate(e.Nso);
+    }
+
+    private void getProps_Click(object sender, PCMVerbEventArgs e)
+    {
+      MessageBox.Show(((PCMInterfaces.CDSInterfaces.IPCMConfigurationDataServer)kernel.GetServiceTool("ConfigurationDataServer")).GetTypeData(e.Nso), "Get CDS typedata");
+    }
+
+    private void typeDataImporter_Click(object sender, PCMVerbEventArgs e)
+    {
+      ((IPCMParameterDataServer)kernel.GetServiceTool("ParameterDataServer")).AddTypeData(e.Nso);
+    }
+
+    private void gde_debugger_Click(object sender, PCMVerbEventArgs e)
+    {
+      MessageBox.Show(((IPCMGDETool)kernel.GetToolDescriptorInstance("GDE")).ReadDisplay(e.Nso), "GDE Read Test");
+    }
+
+    private void gde_debugger2_Click(object sender, PCMVerbEventArgs e)
+    {
+      ((IPCMGDETool)kernel.GetToolDescriptorInstance("GDE")).WriteDisplay(e.Nso);
+    }
+
+    private void act_layout_load_Click(object sender, PCMVerbEventArgs e)
+    {
+      if (CheckACTAvailabilityInTools())
+      {
+        ((IPCMACTTool)kernel.GetToolDescriptorInstance("ACTMain")).LoadLayout(e.Nso, Path.Combine(GetDescriptionFileDirectory(e.Nso), AD_FILE_PATH));
+      }
+    }
+
+    private void act_layout_save_Click(object sender, PCMVerbEventArgs e)
+    {
+      if (CheckACTAvailabilityInTools())
+      {
+        ((IPCMACTTool)kernel.GetToolDescriptorInstance("ACTMain")).SaveLayout(e.Nso, Path.Combine(GetDescriptionFileDirectory(e.Nso), AD_FILE_PATH));
+      }
+    }
     #endregion
   }
 }

@@ -1,0 +1,6 @@
+namespace DRAVEVIO.PCM.ObjectTypes.FI.Tiger.ConPackUtilities
+{
+    public class OrderCodeVersionInfo
+    {
+    }
+}

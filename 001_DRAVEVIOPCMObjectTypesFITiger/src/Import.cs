@@ -1,0 +1,6 @@
+namespace DRAVEVIO.PCM.ObjectTypes.FI.Tiger
+{
+    public class Import
+    {
+    }
+}
