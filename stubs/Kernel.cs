@@ -264,7 +264,7 @@ namespace DRAVEVIO.PCM.PCMInterfaces
         {
         }
 
-        private NavigatorStructureObject(IPCMKernel kernel, NavigatorStructureObject parent, string name, DataStructureObjectType type, IPCMObjectType objectType, PropertySpec[] specs)
+        internal NavigatorStructureObject(IPCMKernel kernel, NavigatorStructureObject parent, string name, DataStructureObjectType type, IPCMObjectType objectType, PropertySpec[] specs)
         {
             Kernel = kernel;
             this.parent = parent;

@@ -151,7 +151,7 @@ namespace DRAVEVIO.PCM.PCMInterfaces.Data.ParameterDataServer
 
     /// <summary>
     /// An object's type data is a parameter object of its object type under the parameter
-    /// structure's root.
+    /// structure's root. The host adds it itself, so no structure hook runs for it.
     /// </summary>
     public class ParameterDataServer : IPCMParameterDataServer
     {
@@ -165,9 +165,11 @@ namespace DRAVEVIO.PCM.PCMInterfaces.Data.ParameterDataServer
         public void AddTypeData(IPCMNavigatorStructureObject nso)
         {
             NavigatorStructureObject root = (NavigatorStructureObject)kernel.Navigator.GetStructure(DataStructureType.ParameterStructure).GetRoot();
-            root.CreateChild(nso + " parameters", DataStructureObjectType.ParameterNso, nso.PCMObjectType,
+            root.GetChildren().Add(new NavigatorStructureObject(kernel, root, nso + " parameters", DataStructureObjectType.ParameterNso, nso.PCMObjectType, new PropertySpec[]
+            {
                 new PropertySpec("CRW_Ongoing", false),
-                new PropertySpec("ConPackRevision", nso.Dso.GetPropertyValue("ConPackRevision")));
+                new PropertySpec("ConPackRevision", nso.Dso.GetPropertyValue("ConPackRevision"))
+            }));
         }
     }
 }
