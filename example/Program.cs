@@ -71,7 +71,9 @@ namespace ExampleHost
             PCMVerbCollection verbs = objectType.GetVerbs(ied);
             foreach (PCMVerb verb in verbs)
                 Console.WriteLine("Verb: " + verb.Caption);
-            foreach (PCMDocumentVerb document in tiger.GetDocumentVerbs(ied))
+            PCMDocumentVerbCollection documents = tiger.GetDocumentVerbs(ied);
+            Console.WriteLine("Document verbs: " + documents.Count);
+            foreach (PCMDocumentVerb document in documents)
                 Console.WriteLine("Document: " + document.Caption + " -> " + document.Path);
             Console.WriteLine("Properties: " + ied.Dso);
 
