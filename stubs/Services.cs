@@ -34,19 +34,6 @@ namespace DRAVEVIO.PCM.Utility.Exceptions
             Console.Error.WriteLine(category + ": " + message);
         }
     }
-
-    public class PCMToolMessage
-    {
-        public PCMToolMessage(string message, Category category)
-        {
-            Message = message;
-            Category = category;
-        }
-
-        public string Message { get; private set; }
-
-        public Category Category { get; private set; }
-    }
 }
 
 namespace DRAVEVIO.PCM.Data.Events

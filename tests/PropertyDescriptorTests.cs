@@ -13,8 +13,8 @@ public class PropertyDescriptorTests
     [InlineData(typeof(PropertyDescriptorsRER620A), "RER620A", "D1", "1.1", "3.1", "D1", "RER 620_3.0", true, 2)]
     [InlineData(typeof(PropertyDescriptorsREM615), "REM615", "D", "3.0", "3.0", "XD", "REM 615_3.0", false, 4)]
     [InlineData(typeof(PropertyDescriptorsREM615A), "REM615A", "C", "2.0", "2.0", "C", "REM 615_2.0", true, 4)]
-    [InlineData(typeof(PropertyDescriptorsRED615), "RED615", "D", "3.0", "3.0", "D", "RED 615_3.0", false, 4)]
-    [InlineData(typeof(PropertyDescriptorsRET615), "RET615", "D", "3.0", "3.0", "D", "RET 615_3.0", false, 4)]
+    [InlineData(typeof(PropertyDescriptorsRED615), "RED615", "D", "3.0", "3.0", "XD", "RED 615_3.0", false, 4)]
+    [InlineData(typeof(PropertyDescriptorsRET615), "RET615", "D", "3.0", "3.0", "XD", "RET 615_3.0", false, 4)]
     [InlineData(typeof(PropertyDescriptorsRET615A), "RET615A", "C", "2.0", "2.0", "C", "RET 615_2.0", true, 4)]
     [InlineData(typeof(PropertyDescriptorsREU615), "REU615", "D", "3.0", "3.0", "D", "REU 615_3.0", true, 4)]
     public void DescribesEachProductFamily(Type type, string iedTypeName, string revision, string iedVersion, string connPackVersion, string orderCodeVersion, string productType, bool ansi, int instances)

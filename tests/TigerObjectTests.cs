@@ -257,6 +257,10 @@ public class TigerObjectTests
             // An unchanged value does nothing, whatever it is.
             host.Tiger.PropertyChange(null, "IEDType", "XYZ", "XYZ", host.Ied);
             Assert.Equal(stored, host.Property("IEDType"));
+
+            // A null old value, as on initial population, is a change like any other.
+            host.Tiger.PropertyChange(null, "IEDType", null, typed, host.Ied);
+            Assert.Equal(stored, host.Property("IEDType"));
         }
     }
 

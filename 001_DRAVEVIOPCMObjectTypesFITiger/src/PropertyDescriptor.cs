@@ -832,11 +832,11 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI.Tiger
 
         public PropertyDescriptorsRED615()
         {
-            // These entries are built with the ANSI revision class, so their OrderCodeVersion is
-            // the bare name. For example, D gives "D".
-            _revisions[Revision.A] = new AnsiProductRevisonInformation<Revision>(Revision.A, "1.0", "1.0");
-            _revisions[Revision.C] = new AnsiProductRevisonInformation<Revision>(Revision.C, "2.0", "2.0");
-            _revisions[Revision.D] = new AnsiProductRevisonInformation<Revision>(Revision.D, "3.0", "3.0");
+            // These entries are built with the IEC revision class, so their OrderCodeVersion has
+            // "X" before the name. For example, D gives "XD".
+            _revisions[Revision.A] = new IecProductRevisonInformation<Revision>(Revision.A, "1.0", "1.0");
+            _revisions[Revision.C] = new IecProductRevisonInformation<Revision>(Revision.C, "2.0", "2.0");
+            _revisions[Revision.D] = new IecProductRevisonInformation<Revision>(Revision.D, "3.0", "3.0");
 
             _defaultRevision = GetDefaultValue<Revision>();
             _defaultType = GetDefaultValue<Type>();
@@ -978,10 +978,9 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI.Tiger
 
         public PropertyDescriptorsRET615()
         {
-            // The ANSI revision class here gives order code versions "C" and "D", with no "X"
-            // before them.
-            _revisions[Revision.C] = new AnsiProductRevisonInformation<Revision>(Revision.C, "2.0", "2.0");
-            _revisions[Revision.D] = new AnsiProductRevisonInformation<Revision>(Revision.D, "3.0", "3.0");
+            // The IEC revision class here gives order code versions "XC" and "XD".
+            _revisions[Revision.C] = new IecProductRevisonInformation<Revision>(Revision.C, "2.0", "2.0");
+            _revisions[Revision.D] = new IecProductRevisonInformation<Revision>(Revision.D, "3.0", "3.0");
 
             _defaultRevision = GetDefaultValue<Revision>();
             _defaultType = GetDefaultValue<Type>();

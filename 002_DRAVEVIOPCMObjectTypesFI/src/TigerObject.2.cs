@@ -135,8 +135,8 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 			{
 				// Subscribe to the CDS resync controls event
 				IPCMConfigurationDataServer cds = (IPCMConfigurationDataServer)kernel.GetServiceTool("ConfigurationDataServer");
-				// A handler is added on every project open and is never removed here. Opening
-				// several projects in one session therefore attaches it several times.
+				// The handler from an earlier open is removed first, so it is attached only once.
+				cds.CDSResyncControlsEvent -= new CDSResyncControlsEventHandler(cds_CDSResyncControlsEvent);
 				cds.CDSResyncControlsEvent += new CDSResyncControlsEventHandler(cds_CDSResyncControlsEvent);
 
 				// Clear CRW_Ongoing attributes
@@ -263,9 +263,9 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 			}
 			catch (System.Exception exception)
 			{
-				// The message is built but never posted or logged; a failure here only leaves the
-				// helper paths empty.
-				PCMToolMessage msg = new PCMToolMessage("Getting AR Helper path failed. " + exception.Message, Category.Error);
+				// Constructing the exception logs the error; a failure here only leaves the helper
+				// paths empty.
+				new PCMToolException("Getting AR Helper path failed. " + exception.Message, Category.Error);
 			}
 
 			// Each manual is listed from the chosen folder if present there, else from the English

@@ -566,9 +566,9 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
       // has no effect.
       if (propertyName == "IEDType")
       {
-        // This throws a NullReferenceException if the old value is null. An unchanged type returns
-        // before any lookup or write.
-        if (oldPropertyValue.Equals(newPropertyValue))
+        // An unchanged type returns before any lookup or write. A null old value, as on initial
+        // population, counts as a change.
+        if (object.Equals(oldPropertyValue, newPropertyValue))
           return;
 
         object choice = null;
