@@ -793,7 +793,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 
       try
       {
-        temp = nso.Kernel.GetObjectTypeDescriptorInstance(GetParentIEDNso(nso).PCMObjectType.Name).GetType().Assembly.Location.ToString();
+        temp = nso.Kernel.GetObjectTypeDescriptorInstance(GetParentIEDNso(nso).PCMObjectType.Name).GetType().Assembly.Location;
 
         temp = Directory.GetParent(temp).Parent.Parent.FullName;
 
@@ -815,7 +815,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 
       try
       {
-        temp = this.GetType().Assembly.Location.ToString();
+        temp = this.GetType().Assembly.Location;
 
         temp = Directory.GetParent(temp).Parent.Parent.FullName;
 
